@@ -4,7 +4,7 @@ using BinXmlConverter.Classes;
 
 internal class Program {
     private static void Main(string[] args) {
-        var root = @"C:\GDMO\BDMO\DProject_vs2022\Tool\BinXmlConverter2\bin\Debug\net8.0-windows";
+        var root = args.Length > 0 ? args[0] : @"C:\GDMO\BDMO\DProject_vs2022\Tool\BinXmlConverter2\bin\Debug\net8.0-windows";
         var talkBin = Path.Combine(root, "DATA", "Talk.bin");
         var talkXml = Path.Combine(root, "XML", "Talk");
         var tacBin = Path.Combine(root, "DATA", "Tactics.bin");
